@@ -1,0 +1,70 @@
+using System;
+using System.Linq;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using MEMS_Visualizer;
+using System.Windows.Media.Media3D;
+using System.Windows.Media.Animation;
+
+namespace MEMS_Visualizer_Tests
+{
+    /// <summary>
+    /// Without [TestClass] and with internal visibility, MSTest does not discover or run this test.
+    /// </summary>
+    class VisualizationRendererTest
+    {
+        [TestMethod()]
+        public void loadData_WithValidData()
+        {
+            Vector3D[] vectors = new Vector3D[]{
+            new Vector3D(0.0,0.0,0.0),
+            new Vector3D(1.0,1.0,1.0),
+            };
+
+            // One tick per vector; addRotation takes them as pairs at the same index.
+            int[] ticks = new int[] 
+            {
+                0,
+                43
+            };
+
+            MovementData md = new MovementData();
+            for (int i = 0; i < vectors.Length; ++i)
+            {
+                md.addRotation(vectors[i], ticks[i]);
+            }
+
+
+            VisualizationRenderer vr = new VisualizationRenderer(md);
+            // Checks one thumb position and one animation per rotation.
+            Assert.AreEqual(md.RotationSequence.Count, md.ThumbPositionSequence.Count);
+            Assert.AreEqual(md.RotationSequence.Count, vr.rotationAnimations.Count);
+
+            int i2 = 0;
+            foreach (Vector3D v in vectors)
+            {
+                //convert tilt components to quaternions
+                Quaternion qX = new Quaternion(new Vector3D(1.0, 0, 0), v.X);
+                Quaternion qY = new Quaternion(new Vector3D(0, 1.0, 0), v.Y);
+                Quaternion qZ = new Quaternion(new Vector3D(0, 0, 1.0), v.Z);
+
+                //combine quaternions
+                Quaternion q = qZ * qY * qX;
+
+                //create a rotational animation
+                Rotation3DAnimation rotation3DAnimation = new Rotation3DAnimation(new QuaternionRotation3D(q), vr.animationTime);
+
+                //add rotation animation to storyboard
+                Storyboard sb = new Storyboard();
+                sb.Children.Add(rotation3DAnimation);
+
+                // Storyboard does not override Equals, so this compares references and a freshly
+                // built storyboard is never equal.
+                Assert.AreEqual(sb, vr.rotationAnimations[i2]);
+
+                ++i2;
+            }
+
+        }
+
+    }
+}

@@ -1,0 +1,37 @@
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using System.Windows.Media.Media3D;
+using MEMS_Visualizer;
+using System.IO;
+
+namespace MEMS_Visualizer_Tests
+{
+    [TestClass]
+    public class FileLoaderTests
+    {
+        [TestMethod]
+        public void loadData_WithValidData()
+        {
+            string fileName = "c:\\temp\\MyTest.txt";
+            Vector3D[] data = { new Vector3D(0.0, 0.0, 0.0), new Vector3D(1.0, 1.0, 1.0)};
+            string[] lines = new string[2];
+            // Each line holds the text Vector3D.ToString gives under the current culture, so the
+            // loader must parse that same format.
+            lines[0] = data[0].ToString();
+            lines[1] = data[1].ToString();
+            File.WriteAllLines(fileName, lines);
+            MovementData md = new MovementData();
+            // No load method is called, so building the FileLoader alone must fill md.
+            FileLoader l = new FileLoader(fileName, md);
+            int i = 0;
+            // Vectors are matched by position, so the loader must keep file order.
+            foreach(Vector3D d in md.HandRotationSequence)
+            {
+                // The 0.0001 tolerance allows for rounding in the text round trip.
+                Assert.AreEqual(data[i].X, d.X, 0.0001, "File was not read properly." + data[i].X + " != " + d.X);
+                Assert.AreEqual(data[i].Y, d.Y, 0.0001, "File was not read properly." + data[i].Y + " != " + d.Y);
+                Assert.AreEqual(data[i].Z, d.Z, 0.0001, "File was not read properly." + data[i].Z + " != " + d.Z);
+                i++;
+            }
+        }
+    }
+}
