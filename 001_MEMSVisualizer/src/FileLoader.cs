@@ -4,7 +4,7 @@ namespace MEMS_Visualizer
 {
     /// <summary>
     /// Reads the whole file as soon as it is built and pushes every line into the given movement
-    /// data as an axis (x, y, z) plus an angle.
+    /// data as an axis (x, y, z) plus an angle; a line that holds no number is skipped.
     /// </summary>
     public class FileLoader
     {
@@ -20,9 +20,9 @@ namespace MEMS_Visualizer
 
         private void loadData()
         {
-            // Every line is parsed, so a blank or short line leaves its missing slots at zero and
-            // still adds a rotation; a line with more than four numbers overflows the array and
-            // throws.
+            // Every line is parsed: a line with no number is skipped, a short line leaves its
+            // missing slots at zero, and a line with more than four numbers overflows the array
+            // and throws.
             var lines = System.IO.File.ReadAllLines(fileName);
             foreach(var line in lines)
             {
@@ -40,6 +40,8 @@ namespace MEMS_Visualizer
                     }
                 }
 
+                if (idx == 0)
+                    continue;
                 movementData.addRotation(new System.Windows.Media.Media3D.Vector3D(axisAngle[0], 
                     axisAngle[1], axisAngle[2]), axisAngle[3]);
 

@@ -11,7 +11,7 @@ namespace MEMS_Visualizer
     {
         public Point3DCollection Vs { get { return vs; } }
         public Int32Collection Fs { get { return fs; } }
-        private string fileName = @"C:\Users\demo\Desktop\hand_blocky_4pm.obj";
+        private string fileName = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "hand_blocky_4pm.obj");
         private Point3DCollection vs = new Point3DCollection();
         private Int32Collection fs = new Int32Collection();
         public ObjFIleReader()
@@ -21,7 +21,8 @@ namespace MEMS_Visualizer
 
         private void readFile()
         {
-            // The path is fixed, so the file must exist there or the constructor throws.
+            // The file is read from the program's own folder, so it must be copied there or the
+            // constructor throws.
             var lines = System.IO.File.ReadAllLines(fileName);
             foreach(var line in lines)
             {

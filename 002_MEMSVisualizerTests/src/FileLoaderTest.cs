@@ -16,9 +16,9 @@ namespace MEMS_Visualizer_Tests
         [TestMethod()]
         public void loadData_WithValidData()
         {
-            // Fixed path: c:\temp must exist, and both tests write the same file, so they cannot
+            // Written to the system's temp folder; both tests write the same file, so they cannot
             // run in parallel.
-            string filename = "c:\\temp\\MyTest.txt";
+            string filename = Path.Combine(Path.GetTempPath(), "MyTest.txt");
             Vector3D[] vectors = new Vector3D[]{
             new Vector3D(0.0,0.0,0.0),
             new Vector3D(1.0,1.0,1.0),
@@ -56,7 +56,7 @@ namespace MEMS_Visualizer_Tests
         public void loadData_WithLineBreaks()
         {
             // Same file as the other test; each test overwrites it.
-            string filename = "c:\\temp\\MyTest.txt";
+            string filename = Path.Combine(Path.GetTempPath(), "MyTest.txt");
             Vector3D[] vectors = new Vector3D[]{
             new Vector3D(0.0,0.0,0.0),
             new Vector3D(1.0,1.0,1.0),
@@ -88,6 +88,21 @@ namespace MEMS_Visualizer_Tests
 
         }
 
+        [TestMethod()]
+        public void loadData_SkipsLineWithoutNumbers()
+        {
+            // A blank line between two poses adds no neutral step; the fourth number is the thumb.
+            string filename = Path.Combine(Path.GetTempPath(), "MyTest.txt");
+            File.WriteAllLines(filename, new string[] { "10, 20, 30, 5", "", "-45 0 90 60" });
+
+            MovementData md = new MovementData();
+            FileLoader fl = new FileLoader(filename, md);
+
+            Assert.AreEqual(2, md.RotationSequence.Count);
+            Assert.AreEqual(new Vector3D(10, 20, 30), md.RotationSequence[0]);
+            Assert.AreEqual(new Vector3D(-45, 0, 90), md.RotationSequence[1]);
+            CollectionAssert.AreEqual(new double[] { 5, 60 }, md.ThumbPositionSequence);
+        }
 
     }
 }

@@ -11,7 +11,7 @@ namespace MEMS_Visualizer_Tests
         [TestMethod]
         public void loadData_WithValidData()
         {
-            string fileName = "c:\\temp\\MyTest.txt";
+            string fileName = Path.Combine(Path.GetTempPath(), "MyTest.txt");
             Vector3D[] data = { new Vector3D(0.0, 0.0, 0.0), new Vector3D(1.0, 1.0, 1.0)};
             string[] lines = new string[2];
             // Each line holds the text Vector3D.ToString gives under the current culture, so the
@@ -24,7 +24,7 @@ namespace MEMS_Visualizer_Tests
             FileLoader l = new FileLoader(fileName, md);
             int i = 0;
             // Vectors are matched by position, so the loader must keep file order.
-            foreach(Vector3D d in md.HandRotationSequence)
+            foreach(Vector3D d in md.RotationSequence)
             {
                 // The 0.0001 tolerance allows for rounding in the text round trip.
                 Assert.AreEqual(data[i].X, d.X, 0.0001, "File was not read properly." + data[i].X + " != " + d.X);
