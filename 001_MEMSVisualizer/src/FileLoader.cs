@@ -35,7 +35,7 @@ namespace MEMS_Visualizer
                 {
                     if (component.Length > 0)
                     {
-                        axisAngle[idx] = Convert.ToDouble(component);
+                        axisAngle[idx] = Convert.ToDouble(component, System.Globalization.CultureInfo.InvariantCulture);
                         idx += 1;
                     }
                 }

@@ -31,12 +31,11 @@ namespace MEMS_Visualizer
                 if (line.StartsWith("v"))
                 {
                     // A single space must separate the fields; a doubled space gives an empty
-                    // piece and Parse throws. Parsing uses the current culture, so a comma-decimal
-                    // locale misreads the numbers.
+                    // piece and Parse throws. Numbers use a dot decimal in any locale.
                     var components = line.Split(' ');
-                    double x = double.Parse(components[1]);
-                    double y = double.Parse(components[2]);
-                    double z = double.Parse(components[3]);
+                    double x = double.Parse(components[1], System.Globalization.CultureInfo.InvariantCulture);
+                    double y = double.Parse(components[2], System.Globalization.CultureInfo.InvariantCulture);
+                    double z = double.Parse(components[3], System.Globalization.CultureInfo.InvariantCulture);
                     vs.Add(new Point3D(x, y, z));
                 }
 

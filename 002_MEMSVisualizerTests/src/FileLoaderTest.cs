@@ -2,6 +2,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 using MEMS_Visualizer;
 using System.Windows.Media.Media3D;
 using System.IO;
+using System.Globalization;
 using System.Windows.Media.Animation;
 
 namespace MEMS_Visualizer_Tests
@@ -26,12 +27,12 @@ namespace MEMS_Visualizer_Tests
 
             string[] lines = new string[]
             {
-                vectors[0].ToString(),
-                vectors[1].ToString()
+                vectors[0].ToString(CultureInfo.InvariantCulture),
+                vectors[1].ToString(CultureInfo.InvariantCulture)
             };
 
-            // Each line is written with Vector3D.ToString(), so the loader must parse the format
-            // and list separator of the current culture.
+            // Each line is written with Vector3D.ToString() in the invariant culture, the pose
+            // file's format in any locale: dot decimals, commas between the numbers.
             File.WriteAllLines(filename, lines);
 
             MovementData md = new MovementData();
@@ -64,9 +65,9 @@ namespace MEMS_Visualizer_Tests
 
             string[] lines = new string[]
             {
-                vectors[0].ToString(),
+                vectors[0].ToString(CultureInfo.InvariantCulture),
                 "",
-                vectors[1].ToString()
+                vectors[1].ToString(CultureInfo.InvariantCulture)
             };
 
             // The empty line between the two readings must be skipped, leaving exactly the same

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Media.Media3D;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -72,6 +73,31 @@ namespace MEMS_Visualizer_Tests
             Assert.AreEqual(0, vr.currentRotationIndex);
             Assert.AreEqual(0.0, vr.CurrentThumbPosition);
             CollectionAssert.AreEqual(neutral, handMesh(vr).Positions.ToArray());
+        }
+
+        [STATestMethod()]
+        public void openFile_ReadsDotDecimalsUnderCommaLocale()
+        {
+            // Both the pose file and the obj file use dot decimals, whatever the user's locale.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                string filename = Path.Combine(Path.GetTempPath(), "MyPoses.txt");
+                File.WriteAllLines(filename, new string[] { "10.5, -2.25, 0, 45.5" });
+                MovementData md = new MovementData();
+                FileLoader fl = new FileLoader(filename, md);
+                Assert.AreEqual(new Vector3D(10.5, -2.25, 0), md.RotationSequence[0]);
+                Assert.AreEqual(45.5, md.ThumbPositionSequence[0]);
+
+                VisualizationRenderer vr = new VisualizationRenderer(md);
+                // The first vertex of the obj file, on the palm.
+                Assert.AreEqual(new Point3D(-2.017476, 0.832988, 0.34444), handMesh(vr).Positions[0]);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }

@@ -8,11 +8,12 @@ using System.Windows.Media.Animation;
 namespace MEMS_Visualizer_Tests
 {
     /// <summary>
-    /// Without [TestClass] and with internal visibility, MSTest does not discover or run this test.
+    /// Checks the rotation each storyboard plays; WPF elements need an STA thread.
     /// </summary>
-    class VisualizationRendererTest
+    [TestClass()]
+    public class VisualizationRendererTest
     {
-        [TestMethod()]
+        [STATestMethod()]
         public void loadData_WithValidData()
         {
             Vector3D[] vectors = new Vector3D[]{
@@ -35,9 +36,10 @@ namespace MEMS_Visualizer_Tests
 
 
             VisualizationRenderer vr = new VisualizationRenderer(md);
-            // Checks one thumb position and one animation per rotation.
+            // Checks one thumb position per rotation, and one animation per rotation after the
+            // neutral pose's.
             Assert.AreEqual(md.RotationSequence.Count, md.ThumbPositionSequence.Count);
-            Assert.AreEqual(md.RotationSequence.Count, vr.rotationAnimations.Count);
+            Assert.AreEqual(md.RotationSequence.Count + 1, vr.rotationAnimations.Count);
 
             int i2 = 0;
             foreach (Vector3D v in vectors)
@@ -57,9 +59,12 @@ namespace MEMS_Visualizer_Tests
                 Storyboard sb = new Storyboard();
                 sb.Children.Add(rotation3DAnimation);
 
-                // Storyboard does not override Equals, so this compares references and a freshly
-                // built storyboard is never equal.
-                Assert.AreEqual(sb, vr.rotationAnimations[i2]);
+                // Storyboard does not override Equals, so the rotation and time each one plays are
+                // compared; the renderer's entry 0 is the neutral pose, so this one is a slot on.
+                Rotation3DAnimation expected = (Rotation3DAnimation)sb.Children[0];
+                Rotation3DAnimation actual = (Rotation3DAnimation)vr.rotationAnimations[i2 + 1].Children[0];
+                Assert.AreEqual(((QuaternionRotation3D)expected.To).Quaternion, ((QuaternionRotation3D)actual.To).Quaternion);
+                Assert.AreEqual(expected.Duration, actual.Duration);
 
                 ++i2;
             }

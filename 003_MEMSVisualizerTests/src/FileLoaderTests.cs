@@ -2,6 +2,7 @@ using Microsoft.VisualStudio.TestTools.UnitTesting;
 using System.Windows.Media.Media3D;
 using MEMS_Visualizer;
 using System.IO;
+using System.Globalization;
 
 namespace MEMS_Visualizer_Tests
 {
@@ -14,10 +15,10 @@ namespace MEMS_Visualizer_Tests
             string fileName = Path.Combine(Path.GetTempPath(), "MyTest.txt");
             Vector3D[] data = { new Vector3D(0.0, 0.0, 0.0), new Vector3D(1.0, 1.0, 1.0)};
             string[] lines = new string[2];
-            // Each line holds the text Vector3D.ToString gives under the current culture, so the
-            // loader must parse that same format.
-            lines[0] = data[0].ToString();
-            lines[1] = data[1].ToString();
+            // Each line holds the text Vector3D.ToString gives under the invariant culture, the
+            // pose file's format in any locale.
+            lines[0] = data[0].ToString(CultureInfo.InvariantCulture);
+            lines[1] = data[1].ToString(CultureInfo.InvariantCulture);
             File.WriteAllLines(fileName, lines);
             MovementData md = new MovementData();
             // No load method is called, so building the FileLoader alone must fill md.
