@@ -17,8 +17,8 @@ namespace MEMS_Visualizer_Tests
         [TestMethod()]
         public void loadData_WithValidData()
         {
-            // Written to the system's temp folder; both tests write the same file, so they cannot
-            // run in parallel.
+            // Written to the system's temp folder; every test here writes the same file, so they
+            // cannot run in parallel.
             string filename = Path.Combine(Path.GetTempPath(), "MyTest.txt");
             Vector3D[] vectors = new Vector3D[]{
             new Vector3D(0.0,0.0,0.0),
@@ -56,7 +56,7 @@ namespace MEMS_Visualizer_Tests
         [TestMethod()]
         public void loadData_WithLineBreaks()
         {
-            // Same file as the other test; each test overwrites it.
+            // Same file as the other tests; each test overwrites it.
             string filename = Path.Combine(Path.GetTempPath(), "MyTest.txt");
             Vector3D[] vectors = new Vector3D[]{
             new Vector3D(0.0,0.0,0.0),
