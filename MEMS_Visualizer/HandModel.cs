@@ -55,31 +55,28 @@ namespace MEMS_Visualizer
         /// <param name="vs">The vertices of the hand mesh.</param>
         private void transformThumb(Point3DCollection vs)
         {
-            var vertices = vs;
             // These are the exact coordinates of the thumb vertices in the mesh; a vertex is moved
             // only if it matches one of them exactly, so re-exporting the mesh with even slightly
             // different numbers leaves the thumb unmoved.
-            var thumbIndices = new Point3DCollection();
-            thumbIndices.Add(new Point3D(1.766029, 0.832983, 2.324868));
-            thumbIndices.Add(new Point3D(1.766029, 0.832983, 0.344439));
-            thumbIndices.Add(new Point3D(0.49092, 0.236298, 2.324868));
-            thumbIndices.Add(new Point3D(0.49092, 0.236298, 0.34444));
-            thumbIndices.Add(new Point3D(2.235071, -0.500668, 1.939244));
-            thumbIndices.Add(new Point3D(2.23507, -0.703813, 0.836176));
-            thumbIndices.Add(new Point3D(1.178313, -0.330109, 1.939244));
-            thumbIndices.Add(new Point3D(1.178313, -0.533254, 0.836177));
-            thumbIndices.Add(new Point3D(1.713477, -2.067551, 0.83523));
-            thumbIndices.Add(new Point3D(1.713477, -2.108514, 0.182843));
-            thumbIndices.Add(new Point3D(1.166625, -1.98444, 0.83523));
-            thumbIndices.Add(new Point3D(1.166625, -2.025403, 0.182843));
+            var thumbPoints = new Point3DCollection();
+            thumbPoints.Add(new Point3D(1.766029, 0.832983, 2.324868));
+            thumbPoints.Add(new Point3D(1.766029, 0.832983, 0.344439));
+            thumbPoints.Add(new Point3D(0.49092, 0.236298, 2.324868));
+            thumbPoints.Add(new Point3D(0.49092, 0.236298, 0.34444));
+            thumbPoints.Add(new Point3D(2.235071, -0.500668, 1.939244));
+            thumbPoints.Add(new Point3D(2.23507, -0.703813, 0.836176));
+            thumbPoints.Add(new Point3D(1.178313, -0.330109, 1.939244));
+            thumbPoints.Add(new Point3D(1.178313, -0.533254, 0.836177));
+            thumbPoints.Add(new Point3D(1.713477, -2.067551, 0.83523));
+            thumbPoints.Add(new Point3D(1.713477, -2.108514, 0.182843));
+            thumbPoints.Add(new Point3D(1.166625, -1.98444, 0.83523));
+            thumbPoints.Add(new Point3D(1.166625, -2.025403, 0.182843));
 
             // The center at which the model should be rotated about, point P
             Point3D center = new Point3D(1.166625, -2.025403, 0.182843);
 
             // Vector defining the direction towards which the model would travel along to make the turn
             Point3D direction = new Point3D(-1.2573, 0.2001, -0.0416);
-            // Not used below; the plane normal is built from center minus direction instead.
-            Vector3D direction2 = direction - center;
             // The pivot that the rotation is applied about; it is one of the thumb points, so that
             // vertex stays put for any angle.
             Point3D point = new Point3D(0.49092, 0.236298, 2.324868);
@@ -99,15 +96,13 @@ namespace MEMS_Visualizer
             Point3DCollection positions = new Point3DCollection();
             // The vertex order is kept one to one with the input, because the triangle indices
             // from the file refer to positions by index.
-            foreach (var vertex in vertices)
+            foreach (var vertex in vs)
             {
                 // Contains compares points for exact equality, so the match depends on the file
                 // holding the same values as the list above.
-                if (thumbIndices.Contains(vertex))
+                if (thumbPoints.Contains(vertex))
                 {
-                    Point3D transformed = vertex;
-                    transformed = matrix.Transform(transformed);
-                    positions.Add(transformed);
+                    positions.Add(matrix.Transform(vertex));
                 }
                 else
                 {
