@@ -13,11 +13,11 @@ namespace MEMS_Visualizer
 {
     public class VisualizationRenderer
     {
+        private Viewport3D viewport = new Viewport3D();
         /// <summary>
         /// Always holds the current hand model; changeThumbPosition swaps in a new instance, so
         /// never cache this reference elsewhere.
         /// </summary>
-        private Viewport3D viewport = new Viewport3D();
         private GeometryModel3D model = new GeometryModel3D();
         private Model3DGroup modelGroup = new Model3DGroup();
         private ModelVisual3D modelVisual3D = new ModelVisual3D();
