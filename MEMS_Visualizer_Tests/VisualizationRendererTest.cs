@@ -55,16 +55,11 @@ namespace MEMS_Visualizer_Tests
                 //create a rotational animation
                 Rotation3DAnimation rotation3DAnimation = new Rotation3DAnimation(new QuaternionRotation3D(q), vr.animationTime);
 
-                //add rotation animation to storyboard
-                Storyboard sb = new Storyboard();
-                sb.Children.Add(rotation3DAnimation);
-
                 // Storyboard does not override Equals, so the rotation and time each one plays are
                 // compared; the renderer's entry 0 is the neutral pose, so this one is a slot on.
-                Rotation3DAnimation expected = (Rotation3DAnimation)sb.Children[0];
                 Rotation3DAnimation actual = (Rotation3DAnimation)vr.rotationAnimations[i2 + 1].Children[0];
-                Assert.AreEqual(((QuaternionRotation3D)expected.To).Quaternion, ((QuaternionRotation3D)actual.To).Quaternion);
-                Assert.AreEqual(expected.Duration, actual.Duration);
+                Assert.AreEqual(((QuaternionRotation3D)rotation3DAnimation.To).Quaternion, ((QuaternionRotation3D)actual.To).Quaternion);
+                Assert.AreEqual(rotation3DAnimation.Duration, actual.Duration);
 
                 ++i2;
             }
